@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class LevelManager : MonoBehaviour
+{
+    public List<GameObject> Levels = new List<GameObject>();
+    public GameObject[] storyBoard;
+    
+    void Awake()
+    {
+        // Level is 1-based. A level beyond the list falls back to the last entry, with no story
+        // board and no pause.
+        if (Preferences.Instance.Level <= Levels.Count)
+        {
+            Levels[Preferences.Instance.Level - 1].gameObject.SetActive(true);
+            storyBoard[Preferences.Instance.Level - 1].SetActive(true);
+            // The game stays frozen until closeObjective hides the story board.
+            Time.timeScale = 0;
+        }
+        else
+        {
+            Levels[Levels.Count - 1].gameObject.SetActive(true);
+        }
+    }
+
+    public void closeObjective()
+    {
+        StopAllCoroutines();
+        storyBoard[Preferences.Instance.Level - 1].SetActive(false);
+        Time.timeScale = 1;
+    }
+
+    public void showStory()
+    {
+        storyBoard[Preferences.Instance.Level - 1].SetActive(true);
+    }
+}
