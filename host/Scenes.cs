@@ -113,7 +113,7 @@ public static class Scenes
         logic.helpScreen = Obj("HelpScreen");
         logic.Loading = Obj("Loading");
         logic.timerText = Obj("Timer").AddComponent<Text>();
-        logic.generalPanel = Obj("GeneralPanel");
+        logic.generalPanel = Obj("GeneralPanel", null, false);
         logic.generalText = Obj("GeneralText", logic.generalPanel).AddComponent<Text>();
         logic.arrow6 = Obj("Arrow");
         GameObject hud = Obj("Hud");
@@ -154,6 +154,8 @@ public static class Scenes
         truck.Trailer_T = Obj("TrailerJoint", dumpTruck).transform;
         truck.Door = Slider("Door", dumpTruck);
         truck.Door_T = Obj("DoorJoint", truck.Trailer_T.gameObject).transform;
+        Presses[truck.Trailer] = truck.MoveTrailer;
+        Presses[truck.Door] = truck.MoveDoor;
         truck.minTrailer = -45;
         truck.minDoor = -80;
         truck.Sound = Obj("TruckSound", dumpTruck, false);
@@ -180,6 +182,10 @@ public static class Scenes
         controls.Elbow_T = Obj("ElbowJoint", controls.Body_T.gameObject).transform;
         controls.Arm_T = Obj("ArmJoint", controls.Elbow_T.gameObject).transform;
         controls.Hand_T = Obj("HandJoint", controls.Arm_T.gameObject).transform;
+        Presses[controls.Body] = controls.MoveBody;
+        Presses[controls.Elbow] = controls.MoveElbow;
+        Presses[controls.Arm] = controls.MoveArm;
+        Presses[controls.Hand] = controls.MoveHand;
         controls.minBody = -90;
         controls.maxBody = 90;
         controls.minElbow = -30;

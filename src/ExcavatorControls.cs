@@ -196,6 +196,29 @@ public class ExcavatorControls : MonoBehaviour {
 			}
 		}
 	}
+	/// <summary>
+	/// Each slider raises its part's flag while pressed and clears it when released.
+	/// </summary>
+	public void MoveBody(bool state)
+	{
+		GameManager.Instance.Exc_Body = state;
+	}
+
+	public void MoveElbow(bool state)
+	{
+		GameManager.Instance.Exc_Elbow = state;
+	}
+
+	public void MoveArm(bool state)
+	{
+		GameManager.Instance.Exc_Arm = state;
+	}
+
+	public void MoveHand(bool state)
+	{
+		GameManager.Instance.Exc_Hands = state;
+	}
+
 	IEnumerator DeactivateSnow()
 	{
 		yield return new WaitForSeconds (2.5f);

@@ -27,6 +27,8 @@ public class LevelManager : MonoBehaviour
     {
         StopAllCoroutines();
         storyBoard[Preferences.Instance.Level - 1].SetActive(false);
+        // The story board is the level's tutorial, so closing it completes the tutorial.
+        GameManager.Instance.isToturialComplete = true;
         Time.timeScale = 1;
     }
 

@@ -28,6 +28,16 @@ public class ObjectControl : MonoBehaviour {
 			GameManager.Instance.inHand = false;
 			GameManager.Instance.lookCount = 2;
 		}
+		else if (col.gameObject.tag == "Location") {
+			GameManager.Instance.At_location = true;
+		}
+	}
+
+	void OnTriggerExit(Collider col)
+	{
+		if (col.gameObject.tag == "Location") {
+			GameManager.Instance.At_location = false;
+		}
 	}
 
 

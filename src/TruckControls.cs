@@ -113,4 +113,17 @@ public class TruckControls : MonoBehaviour {
 			}
 		}
 	}
+
+	/// <summary>
+	/// Each slider raises its part's flag while pressed and clears it when released.
+	/// </summary>
+	public void MoveTrailer(bool state)
+	{
+		GameManager.Instance.Truck_Trailer = state;
+	}
+
+	public void MoveDoor(bool state)
+	{
+		GameManager.Instance.Truck_Door = state;
+	}
 }

@@ -39,7 +39,8 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return objects; } }
 
-        /// <summary>Replaces every object with those of the scene, then wakes the active ones.</summary>
+        /// <summary>Replaces every object with those of the scene, then wakes and starts the active
+        /// ones, so that no message reaches a script before its Start.</summary>
         public static void Load(int index)
         {
             objects.Clear();
@@ -50,6 +51,7 @@ namespace UnityEngine
             building = false;
             foreach (GameObject go in objects.ToArray())
                 if (go.activeInHierarchy) Wake(go);
+            Starts();
         }
 
         public static void Key(KeyCode key, bool held)
@@ -63,8 +65,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             time += Time.deltaTime;
-            foreach (MonoBehaviour b in Scripts())
-                if (!b.started && Runs(b)) { b.started = true; Call(b, "Start", null); }
+            Starts();
             foreach (MonoBehaviour b in Scripts())
                 if (b.started && Runs(b)) Call(b, "Update", null);
             foreach (MonoBehaviour b in Scripts())
@@ -76,6 +77,12 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Scripts())
                 if (b.started && Runs(b)) Call(b, "LateUpdate", null);
             if (pending >= 0) Load(pending);
+        }
+
+        static void Starts()
+        {
+            foreach (MonoBehaviour b in Scripts())
+                if (!b.started && Runs(b)) { b.started = true; Call(b, "Start", null); }
         }
 
         static bool Runs(MonoBehaviour b)

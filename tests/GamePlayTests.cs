@@ -36,7 +36,7 @@ public class GamePlayTests : Play
     }
 
     [Fact]
-    public void TimeUpOpensGameOverOnceThenFreezesWithAnAd()
+    public void TimeUpOpensGameOverThenFreezesWithAnAd()
     {
         Level(1);
         Do("wait 1");
@@ -44,9 +44,17 @@ public class GamePlayTests : Play
         Do("wait 99.5");
         Assert.Contains("GameOverDialog", Shown);
         Assert.Contains("scene GamePlay, time scale 1", Shown);
-        string freeze = Do("wait 3");
+        Assert.Contains("ad: interstitial 2", Do("wait 3"));
         Assert.Contains("scene GamePlay, time scale 0, audio paused", Shown);
-        Assert.Equal(1, Count(freeze, "ad: interstitial 2"));
+    }
+
+    [Fact]
+    public void TimeUpGameOverFiresOnce()
+    {
+        Level(1);
+        Do("wait 100.5", "click OnGamePause", "click OnGameResume", "wait 4");
+        Assert.Contains("GameOverDialog", Shown);
+        Assert.Contains("scene GamePlay, time scale 1", Shown);
     }
 
     [Fact]

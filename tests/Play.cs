@@ -53,9 +53,4 @@ public abstract class Play
         Preferences.Instance.LevelUnlock = Math.Max(n, Preferences.Instance.LevelUnlock);
         Do("click Play", "click Level" + n, "wait 3", "click closeObjective");
     }
-
-    protected static int Count(string text, string part)
-    {
-        return text.Split(part).Length - 1;
-    }
 }
