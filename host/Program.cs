@@ -76,16 +76,15 @@ public static class Host
             case "touch/3":
             case "leave/3":
             case "hit/3":
-                GameObject a = Find<Transform>(word[1]) == null ? null : Find<Transform>(word[1]).gameObject;
-                GameObject b = Find<Transform>(word[2]) == null ? null : Find<Transform>(word[2]).gameObject;
-                if (a == null || b == null || a.GetComponent<Collider>() == null || b.GetComponent<Collider>() == null)
+                Collider a = Find<Collider>(word[1]), b = Find<Collider>(word[2]);
+                if (a == null || b == null)
                 {
                     Console.WriteLine("no colliders " + word[1] + " and " + word[2]);
                     return;
                 }
                 string message = word[0] == "hit" ? "OnCollisionEnter" : word[0] == "touch" ? "OnTriggerEnter" : "OnTriggerExit";
-                a.SendMessage(message, word[0] == "hit" ? (object)new Collision { gameObject = b } : b.GetComponent<Collider>());
-                b.SendMessage(message, word[0] == "hit" ? (object)new Collision { gameObject = a } : a.GetComponent<Collider>());
+                a.gameObject.SendMessage(message, word[0] == "hit" ? new Collision { gameObject = b.gameObject } : b);
+                b.gameObject.SendMessage(message, word[0] == "hit" ? new Collision { gameObject = a.gameObject } : a);
                 break;
             case "reward/1":
                 // The ad SDK's rewarded-video callback: the player watched the ad to the end.

@@ -196,6 +196,7 @@ public class ExcavatorControls : MonoBehaviour {
 			}
 		}
 	}
+
 	/// <summary>
 	/// Each slider raises its part's flag while pressed and clears it when released.
 	/// </summary>
