@@ -136,18 +136,16 @@ public static class Host
             for (Transform t = go.transform.parent; t != null; t = t.parent) line = t.gameObject.name + "/" + line;
             Vector3 angles = go.transform.localEulerAngles;
             if (angles.x != 0 || angles.y != 0 || angles.z != 0) line += " angles " + V(angles);
-            if (go.GetComponent<Text>() != null) line += " \"" + go.GetComponent<Text>().text + "\"";
-            if (go.GetComponent<Slider>() != null) line += " = " + F(go.GetComponent<Slider>().value);
-            if (go.GetComponent<Button>() != null && !go.GetComponent<Button>().enabled) line += " (disabled)";
-            if (go.GetComponent<Image>() != null && go.GetComponent<Image>().enabled) line += " shows " + go.GetComponent<Image>().sprite.name;
-            if (go.GetComponent<MeshRenderer>() != null) line += " material " + go.GetComponent<MeshRenderer>().material.name;
-            if (go.GetComponent<Animator>() != null) line += " triggers [" + string.Join(", ", go.GetComponent<Animator>().triggers) + "]";
-            if (go.GetComponent<Fader>() != null) line += " cover " + F(go.GetComponent<Fader>().cover);
-            if (go.GetComponent<RCCCarControllerV2>() != null && !go.GetComponent<RCCCarControllerV2>().enabled) line += " (controller off)";
-            if (go.GetComponent<RCCCarCamera>() != null && go.GetComponent<RCCCarCamera>().playerCar != null)
-                line += " follows " + go.GetComponent<RCCCarCamera>().playerCar.gameObject.name;
-            Rigidbody body = go.GetComponent<Rigidbody>();
-            if (body != null)
+            if (go.GetComponent<Text>() is Text text) line += " \"" + text.text + "\"";
+            if (go.GetComponent<Slider>() is Slider slider) line += " = " + F(slider.value);
+            if (go.GetComponent<Button>() is Button button && !button.enabled) line += " (disabled)";
+            if (go.GetComponent<Image>() is Image image && image.enabled) line += " shows " + image.sprite.name;
+            if (go.GetComponent<MeshRenderer>() is MeshRenderer renderer) line += " material " + renderer.material.name;
+            if (go.GetComponent<Animator>() is Animator animator) line += " triggers [" + string.Join(", ", animator.triggers) + "]";
+            if (go.GetComponent<Fader>() is Fader fader) line += " cover " + F(fader.cover);
+            if (go.GetComponent<RCCCarControllerV2>() is RCCCarControllerV2 controller && !controller.enabled) line += " (controller off)";
+            if (go.GetComponent<RCCCarCamera>() is RCCCarCamera camera && camera.playerCar != null) line += " follows " + camera.playerCar.gameObject.name;
+            if (go.GetComponent<Rigidbody>() is Rigidbody body)
                 line += " at " + V(go.transform.position) + ", mass " + F(body.mass) + (body.constraints == RigidbodyConstraints.FreezePosition ? ", frozen" : "");
             lines.Add(line);
         }

@@ -51,7 +51,7 @@ namespace UnityEngine
             building = false;
             foreach (GameObject go in objects.ToArray())
                 if (go.activeInHierarchy) Wake(go);
-            Starts();
+            Starts(Scripts());
         }
 
         public static void Key(KeyCode key, bool held)
@@ -65,23 +65,25 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             time += Time.deltaTime;
-            Starts();
-            foreach (MonoBehaviour b in Scripts())
+            // No script is added during a frame; a destroyed object is inactive, so Runs skips it.
+            List<MonoBehaviour> scripts = Scripts();
+            Starts(scripts);
+            foreach (MonoBehaviour b in scripts)
                 if (b.started && Runs(b)) Call(b, "Update", null);
-            foreach (MonoBehaviour b in Scripts())
+            foreach (MonoBehaviour b in scripts)
             {
                 foreach (Routine r in b.routines.ToArray())
                     if (b.gameObject.activeInHierarchy && !r.stopped && frame >= r.frame && time + 1e-4 >= r.wakeAt) r.Step();
                 b.routines.RemoveAll(r => r.stopped);
             }
-            foreach (MonoBehaviour b in Scripts())
+            foreach (MonoBehaviour b in scripts)
                 if (b.started && Runs(b)) Call(b, "LateUpdate", null);
             if (pending >= 0) Load(pending);
         }
 
-        static void Starts()
+        static void Starts(List<MonoBehaviour> scripts)
         {
-            foreach (MonoBehaviour b in Scripts())
+            foreach (MonoBehaviour b in scripts)
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start", null); }
         }
 
