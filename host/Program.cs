@@ -72,7 +72,7 @@ public static class Host
                 Engine.Key(key, true);
                 Engine.Frame(Step);
                 Engine.Key(key, false);
-                return;
+                break;
             case "touch/3":
             case "leave/3":
             case "hit/3":
