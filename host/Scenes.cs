@@ -37,10 +37,7 @@ public static class Scenes
     {
         Button button = null;
         foreach (string method in methods)
-        {
-            button = Obj(method, parent).AddComponent<Button>();
-            button.onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
-        }
+            button = Button(parent, method, (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
         return button;
     }
 
