@@ -65,13 +65,12 @@ public class GameLogic : MonoBehaviour
             break;
         }
 
-        // Restores time and audio, because OnLateGamePause leaves timeScale at 0 before a replay
-        // or next-level load.
-        Time.timeScale = 1;
+        // Restores audio, because OnLateGamePause leaves it paused before a replay or next-level
+        // load. Time is restored by LevelManager, which freezes it for the story board.
         AudioListener.pause = false;
 
         // Ticks once per second after a 1 s delay. InvokeRepeating runs on scaled time, so the
-        // countdown stops while timeScale is 0.
+        // countdown stops while timeScale is 0, and so while the story board is shown.
         InvokeRepeating("timer", 1f, 1f);
         ConsoliAds.Instance.HideBanner();
     }
@@ -103,10 +102,12 @@ public class GameLogic : MonoBehaviour
             OnGameOver();
         }
 
-        // Reward revives the player after game over: it closes the dialog, unfreezes the game and
-        // grants a fresh 100 seconds. It is cleared so it applies once.
+        // Reward revives the player after game over: it closes the dialog, unfreezes the game,
+        // clears isGameOver so the run can end again and grants a fresh 100 seconds. It is cleared
+        // so it applies once.
         if(Preferences.Instance.Reward)
         {
+            GameManager.Instance.isGameOver = false;
             GameOverDial.SetActive(false);
             OnGameResume();
             levelTime = 100;

@@ -9,7 +9,8 @@ public class LevelManager : MonoBehaviour
     void Awake()
     {
         // Level is 1-based. A level beyond the list falls back to the last entry, with no story
-        // board and no pause.
+        // board and no pause. Either way this sets the time scale, which OnLateGamePause leaves at 0
+        // before a replay or next-level load.
         if (Preferences.Instance.Level <= Levels.Count)
         {
             Levels[Preferences.Instance.Level - 1].gameObject.SetActive(true);
@@ -19,6 +20,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
+            Time.timeScale = 1;
             Levels[Levels.Count - 1].gameObject.SetActive(true);
         }
     }

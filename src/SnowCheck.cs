@@ -18,10 +18,14 @@ public class SnowCheck : MonoBehaviour {
 	
 	}
 
+	bool counted;
+
 	void OnCollisionEnter(Collision col)
 	{
-		// Destroying the stone means each one is counted once.
-		if (col.gameObject.tag == "Terrain" || col.gameObject.tag == "Sides") {
+		// Destroy waits for the end of the frame, so a stone that meets terrain and sides in one
+		// physics step is kept from counting twice by the flag.
+		if (!counted && (col.gameObject.tag == "Terrain" || col.gameObject.tag == "Sides")) {
+			counted = true;
 			GameManager.Instance.stoneFall++;
 			Destroy (gameObject);
 		}

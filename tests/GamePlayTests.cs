@@ -13,6 +13,7 @@ public class GamePlayTests : Play
         Assert.Contains("Dummy3", Shown);
         Assert.Contains("BulldozerControls", Shown);
         Assert.DoesNotContain("ExcavatorControls", Shown);
+        Assert.Contains("scene GamePlay, time scale 0", Shown);
         Do("click closeObjective");
         Assert.Contains("Level3/Stone1 at (0, 0, 0), mass 1000", Shown);
         Assert.DoesNotContain("StoryBoard3", Shown);
@@ -91,6 +92,8 @@ public class GamePlayTests : Play
         Assert.Contains("scene GamePlay, time scale 1", Shown);
         Do("wait 1");
         Assert.Contains("Timer \"99\"", Shown);
+        Do("wait 99.5");
+        Assert.Contains("GameOverDialog", Shown);
     }
 
     [Fact]
