@@ -103,8 +103,8 @@ public class GameLogic : MonoBehaviour
         }
 
         // Reward revives the player after game over: it closes the dialog, unfreezes the game,
-        // clears isGameOver so the run can end again and grants a fresh 100 seconds. It is cleared
-        // so it applies once.
+        // clears isGameOver so the run can end again and grants a fresh 100 seconds. Reward is
+        // cleared so it applies once.
         if(Preferences.Instance.Reward)
         {
             GameManager.Instance.isGameOver = false;
