@@ -126,7 +126,7 @@ public static class Host
         List<string> lines = new List<string>
         {
             "scene " + Engine.SceneName + ", time scale " + F(Time.timeScale) + (AudioListener.pause ? ", audio paused" : ""),
-            "prefs Level " + prefs.Level + ", LevelUnlock " + prefs.LevelUnlock + ", Score " + prefs.Score + ", RateUs " + prefs.RateUs
+            "prefs Level " + prefs.Level + ", LevelUnlock " + prefs.LevelUnlock + ", RateUs " + prefs.RateUs
                 + ", isRate " + prefs.isRate + (PlayerPrefsX.GetBool("cts_unlock_remove_ads") ? ", ads removed" : "")
         };
         foreach (GameObject go in Engine.Objects)

@@ -17,7 +17,6 @@ public class LevelSelection : MonoBehaviour
     void Start()
     {
         pleaseWait.SetActive(false);
-        int score = Preferences.Instance.Score;
         
         for (int i = 0; i < selectionButtons.Count; i++)
         {

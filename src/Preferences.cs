@@ -51,12 +51,6 @@ public class Preferences {
 		set { PlayerPrefs.SetInt ("LevelUnlock", value); }
 	}
 
-	public int Score
-	{
-		get { return PlayerPrefs.GetInt ("Score", 0); }
-		set { PlayerPrefs.SetInt ("Score", value); }
-	}
-
 	/// <summary>
 	/// Main menu visits, counted by MainMenuUI.
 	/// </summary>
