@@ -155,10 +155,9 @@ public class GameLogic : MonoBehaviour
         else
         {
             
-            int unl =Preferences.Instance.LevelUnlock;
             // Unlock advances only when the highest unlocked level is beaten, so replaying an
             // earlier level never skips ahead. It is capped at 6.
-            if(Preferences.Instance.Level == unl && Preferences.Instance.Level < 6)
+            if(Preferences.Instance.Level == Preferences.Instance.LevelUnlock && Preferences.Instance.Level < 6)
             {
                 Preferences.Instance.LevelUnlock += 1;
             }
